@@ -23,4 +23,21 @@ public static class Play
     }
 
     public static T Find<T>() => UnityEngine.Object.FindObjectsOfType<T>().SingleOrDefault();
+
+    /// <summary>Sets the player at a ground point (at its height) and runs one frame, so the triggers there are entered.</summary>
+    public static void StepIn(Vector3 ground)
+    {
+        Player.transform.position = ground + new Vector3(0, 5, 0);
+        Engine.Step();
+    }
+
+    public static void Visit<T>() where T : Component => StepIn(Find<T>().transform.position);
+
+    /// <summary>Steps into the trigger of a tile's edge, Up (0, 0, 1) or Right (1, 0, 0) and their opposites.</summary>
+    public static void Cross(int row, int cell, Vector3 side) => StepIn(Scenes.CellCentre(row, cell) + side * 1.4f);
+
+    public static BoxCollider Wall(int row, int cell, string edge) =>
+        UnityEngine.Object.FindObjectsOfType<PlatformEdge>()
+            .Single(e => e.tag == edge && e.GetComponentInParent<Platform>().Coordinates is var c && c.x == row && c.y == cell)
+            .GetComponent<BoxCollider>();
 }

@@ -124,6 +124,7 @@ namespace Managers
                         {
                             SpawnCeppo(area4POISpawnPoint);
                         }
+                        return;
                     }
                     else if (playerManager.isAreaCeppoEntered && playerManager.IsCeppoDiLegnoVisited())
                     {
@@ -138,6 +139,7 @@ namespace Managers
                         {
                             SpawnStagno(area4POISpawnPoint);
                         }
+                        return;
                     }
                     else
                     {
@@ -157,6 +159,7 @@ namespace Managers
                         onAreaStagnoEntering.RaiseEvent();
                         playerManager.isAreaStagnoEntered = true;
                         SpawnStagno(area3POISpawnPoint);
+                        return;
                     }
                     else if (playerManager.isAreaStagnoEntered && playerManager.IsStagnoVisited())
                     {
@@ -164,6 +167,7 @@ namespace Managers
                         onAreaTombaEntering.RaiseEvent();
                         playerManager.isAreaTombaEntered = true;
                         SpawnTomba(area3POISpawnPoint);
+                        return;
                     }
                     else
                     {
@@ -182,6 +186,7 @@ namespace Managers
                         onAreaTombaEntering.RaiseEvent();
                         playerManager.isAreaTombaEntered = true;
                         SpawnTomba(area4POISpawnPoint);
+                        return;
                     }
                     else
                     {
@@ -200,19 +205,18 @@ namespace Managers
                     return;
                 }
 
-                // This runs after every branch above except area 5, including the ones that just
-                // removed the wall.
+                // Every branch that opens a border returns, so this runs only where nothing opened.
                 CreateWall(currentPlatform, boxTag);
             }
         }
 
         private void CreateWall(Platform currentPlatform, string boxTag)
         {
-            // The matching edges are only collected. No collider is changed here, so an edge stays
-            // as it was.
-            var _ = currentPlatform.GetComponentsInChildren<PlatformEdge>()
+            // Enables the BoxCollider of the first matching edge, the one RemoveWall disables.
+            currentPlatform.GetComponentsInChildren<PlatformEdge>()
                 .Where(item => item.tag.Equals(boxTag))
-                .ToArray();
+                .ToArray()[0].GetComponent<BoxCollider>()
+                .enabled = true;
         }
 
         private void RemoveWall(Platform currentPlatform, string boxTag)

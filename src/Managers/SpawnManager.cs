@@ -79,8 +79,6 @@ namespace Managers
                     isPlatformCreated = true;
                 }
 
-                // Indexing here still throws if y + 1 exceeds the row length, because the border
-                // check tests a fixed value rather than the array size.
                 return (_gridArray[currentPlatform.Coordinates.x][currentPlatform.Coordinates.y + 1],
                     isPlatformCreated);
             }
@@ -206,8 +204,8 @@ namespace Managers
 
         private bool IsLastUp(Platform currentPlatform)
         {
-            // 120 is the fixed upper border for y; y == 0 is the lower one.
-            return currentPlatform.Coordinates.y == 120;
+            // The row's last cell is the upper border for y; y == 0 is the lower one.
+            return currentPlatform.Coordinates.y == _gridArray[currentPlatform.Coordinates.x].Length - 1;
         }
 
         private bool IsLastDown(Platform currentPlatform)
@@ -217,7 +215,7 @@ namespace Managers
 
         private bool IsLastRight(Platform currentPlatform)
         {
-            return currentPlatform.Coordinates.x == 120;
+            return currentPlatform.Coordinates.x == _gridArray.Length - 1;
         }
 
         private bool IsLastLeft(Platform currentPlatform)
