@@ -67,11 +67,16 @@ public static class Scenes
         CameraRig = Make("Camera Rig", null, new Vector3(0, 10, 0)).AddComponent<CameraControl>();
         Make("Main Camera", CameraRig.transform, new Vector3(0, 10, 0)).AddComponent<UnityEngine.Camera>();
 
-        GameObject Landmark<T>(string channelField) where T : PointOfInterest, new()
+        // Every landmark but the Baita has a wider trigger on a child that raises its proximity channel.
+        GameObject Landmark<T>(string channelField, object onProximityEntering = null) where T : PointOfInterest, new()
         {
             var prefab = Engine.Prefab(typeof(T).Name);
             Trigger(prefab, 1);
             Wire(prefab.AddComponent<T>(), (channelField, visited));
+            if (onProximityEntering == null) return prefab;
+            var near = Make("Proximity", prefab.transform, default);
+            Trigger(near, 1.9f);
+            Wire(near.AddComponent<PointOfInterestProximity>(), ("onProximityEntering", onProximityEntering));
             return prefab;
         }
 
@@ -85,8 +90,10 @@ public static class Scenes
             ("pozzoSpawnPoint", SpawnPoint("Pozzo point", 2, 1)), ("area2POISpawnPoint", SpawnPoint("Area2 point", 20, 1)),
             ("area3POISpawnPoint", SpawnPoint("Area3 point", 20, 5)), ("area4POISpawnPoint", SpawnPoint("Area4 point", 10, 5)),
             ("baitaSpawnPoint", SpawnPoint("Baita point", 10, 9)),
-            ("pozzoPrefab", Landmark<Pozzo>("pozzoVisitedEvent")), ("ceppoPrefab", Landmark<CeppoDiLegno>("ceppoDiLegnoVisitedEvent")),
-            ("stagnoPrefab", Landmark<Stagno>("stagnoVisitedEvent")), ("tombaPrefab", Landmark<Tomba>("tombaVisitedEvent")),
+            ("pozzoPrefab", Landmark<Pozzo>("pozzoVisitedEvent", proximity[0].Item2)),
+            ("ceppoPrefab", Landmark<CeppoDiLegno>("ceppoDiLegnoVisitedEvent", proximity[1].Item2)),
+            ("stagnoPrefab", Landmark<Stagno>("stagnoVisitedEvent", proximity[2].Item2)),
+            ("tombaPrefab", Landmark<Tomba>("tombaVisitedEvent", proximity[3].Item2)),
             ("baitaPrefab", Landmark<Baita>("baitaVisitedEvent"))
         ]);
 

@@ -63,6 +63,8 @@ namespace Managers
         {
             // The ambience starts at scene start and does not depend on any area event.
             environmentSoundEffectSource.Play();
+            voiceSource.clip = introVoiceClip;
+            voiceSource.Play();
 
             // The handlers are never unsubscribed. The channels are assets, so they keep the
             // handlers after this object is destroyed.
@@ -137,18 +139,22 @@ namespace Managers
 
         private void PlayPozzoProximitySound()
         {
+            environmentSoundEffectSource.PlayOneShot(pozzoHintClip);
         }
 
         private void PlayCeppoProximitySound()
         {
+            environmentSoundEffectSource.PlayOneShot(ceppoHintClip);
         }
 
         private void PlayStagnoProximitySound()
         {
+            environmentSoundEffectSource.PlayOneShot(stagnoHintClip);
         }
 
         private void PlayTombaProximitySound()
         {
+            environmentSoundEffectSource.PlayOneShot(tombaHintClip);
         }
 
         /// <summary>
