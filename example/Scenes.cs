@@ -114,7 +114,7 @@ public static class Scenes
         ]);
     }
 
-    /// <summary>A tile 4 units wide; each edge child has a trigger lying inside the tile before its side, and a wall at the side, off at start.</summary>
+    /// <summary>A tile 4 units wide; each edge child has a trigger lying inside the tile up to its side, and a wall at the side, off at start.</summary>
     private static GameObject Tile(string name, PlatformEventChannelSO onChangingPlatform)
     {
         var tile = Engine.Prefab(name);
@@ -126,8 +126,8 @@ public static class Scenes
             edge.tag = edgeTag;
             var trigger = edge.AddComponent<CapsuleCollider>();
             trigger.isTrigger = true;
-            trigger.center = side * -0.6f;
-            trigger.size = Across(side, 0.8f);
+            trigger.center = side * -0.5f;
+            trigger.size = Across(side, 1);
             var wall = edge.AddComponent<BoxCollider>();
             wall.enabled = false;
             wall.size = Across(side, 0.2f);
