@@ -41,4 +41,19 @@ public class AudioTests
         Commands.Run("wait 0.2");
         Assert.EndsWith("[speaker] Music: stagnoLoopClip", Play.Speaker.ToString().TrimEnd());
     }
+
+    [Fact]
+    public void EnteringTheTombaAreaDuringTheStagnoIntroPlaysTheTombaLoopAfterItsIntro()
+    {
+        Play.StartGame();
+        Play.Visit<Pozzo>();
+        Play.Cross(14, 2, new Vector3(1, 0, 0));
+        Play.Visit<CeppoDiLegno>();
+        Play.Cross(20, 3, new Vector3(0, 0, 1));
+        Play.Visit<Stagno>();
+        Play.Cross(15, 5, new Vector3(-1, 0, 0));
+        Commands.Run("wait 2.1");
+        Assert.EndsWith("[speaker] Music: tombaLoopClip", Play.Speaker.ToString().TrimEnd());
+        Assert.DoesNotContain("stagnoLoopClip", Play.Speaker.ToString());
+    }
 }

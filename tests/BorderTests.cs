@@ -31,8 +31,15 @@ public class BorderTests
         Opens<Stagno>(20, 3, Up, "Up", () => players.isAreaStagnoEntered, 20, 5);
         Play.Visit<Stagno>();
         Opens<Tomba>(15, 5, Left, "Left", () => players.isAreaTombaEntered, 10, 5);
+        // Crossing on into area 4, or along the border, opens nothing again.
+        Play.Cross(14, 5, Right);
+        Play.Cross(15, 6, Left);
+        Assert.True(Play.Wall(15, 6, "Left").enabled);
         Play.Visit<Tomba>();
         Opens<Baita>(10, 7, Up, "Up", () => players.isAreaBaitaaEntered, 10, 9);
+        Play.Cross(11, 7, Up);
+        Assert.True(Play.Wall(11, 7, "Up").enabled);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<Baita>());
     }
 
     [Fact]

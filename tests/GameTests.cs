@@ -32,6 +32,23 @@ public class GameTests
     }
 
     [Fact]
+    public void AGridOfFewerRowsIsFilledAndItsLastRowsRightEdgeGetsAWall()
+    {
+        Scenes.Register();
+        var stderr = Console.Error;
+        var errors = new StringWriter();
+        Console.SetError(errors);
+        SceneManager.LoadScene(1, LoadSceneMode.Single);
+        GameObject.FindGameObjectsWithTag("Rows")[29].tag = "Untagged";
+        Engine.Step();
+        Console.SetError(stderr);
+        Assert.Equal("", errors.ToString());
+        Assert.Equal(29 * 12, UnityEngine.Object.FindObjectsOfType<Platform>().Length);
+        Play.Cross(28, 0, new Vector3(1, 0, 0));
+        Assert.True(Play.Wall(28, 0, "Right").enabled);
+    }
+
+    [Fact]
     public void PlayerStartsAboveTheFirstCellWithThePozzoAtItsPointAndTheCameraOnIt()
     {
         Play.StartGame();

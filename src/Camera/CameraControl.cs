@@ -30,13 +30,16 @@ namespace Camera
         }
 
         /// <summary>
-        /// Scroll input is read in FixedUpdate, so wheel motion in frames with no physics step is
-        /// lost.
+        /// Scroll input is read every frame in Update, so no wheel motion is lost.
         /// </summary>
+        private void Update()
+        {
+            HandleZoom();
+        }
+
         private void FixedUpdate()
         {
             Move();
-            HandleZoom();
         }
 
         private void Move()
@@ -58,16 +61,15 @@ namespace Camera
 
         private void HandleZoom()
         {
-            // Clamp tests the unscaled delta while the step below applies scale, so with scale
-            // other than 1 the bound can be passed by the scaled step.
-            if (Input.mouseScrollDelta.y + _camera.orthographicSize < 2)
+            // Clamp tests the scaled delta, the same step as below.
+            if (Input.mouseScrollDelta.y * scale + _camera.orthographicSize < 2)
             {
                 _camera.orthographicSize = 2;
 
                 return;
             }
 
-            if (Input.mouseScrollDelta.y + _camera.orthographicSize > 10)
+            if (Input.mouseScrollDelta.y * scale + _camera.orthographicSize > 10)
             {
                 _camera.orthographicSize = 10;
 

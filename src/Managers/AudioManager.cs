@@ -91,21 +91,24 @@ namespace Managers
 
         private void AreaStagnoEntering()
         {
-            // Stop runs first so the old track does not overlap the intro. A coroutine already
-            // running from an earlier area is not stopped and can later switch the clip back.
+            // Stop runs first so the old track does not overlap the intro. A coroutine still
+            // running from an earlier area is stopped, so it cannot later switch the clip back.
             backgroundMusicSource.Stop();
+            StopAllCoroutines();
             StartCoroutine(AreaMusicCoroutine(stagnoIntroClip, stagnoLoopClip));
         }
 
         private void AreaTombaEntering()
         {
             backgroundMusicSource.Stop();
+            StopAllCoroutines();
             StartCoroutine(AreaMusicCoroutine(tombaIntroClip, tombaLoopClip));
         }
 
         private void AreaBaitaEntering()
         {
             backgroundMusicSource.Stop();
+            StopAllCoroutines();
             StartCoroutine(AreaMusicCoroutine(baitaIntroClip, baitaLoopClip));
         }
 
@@ -172,8 +175,8 @@ namespace Managers
         IEnumerator PlayIntro()
         {
             backgroundMusicSource.Play();
-            // The wait also ends if something else stops the source, for example entering another
-            // area, and the loop clip then starts early.
+            // The wait also ends if something else stops the source, and the loop clip then starts
+            // early.
             while (backgroundMusicSource.isPlaying)
                 yield return null;
         }

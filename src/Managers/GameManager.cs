@@ -126,7 +126,7 @@ namespace Managers
                         }
                         return;
                     }
-                    else if (playerManager.isAreaCeppoEntered && playerManager.IsCeppoDiLegnoVisited())
+                    else if (playerManager.isAreaCeppoEntered && !playerManager.isAreaStagnoEntered && playerManager.IsCeppoDiLegnoVisited())
                     {
                         RemoveWall(currentPlatform, boxTag);
                         onAreaStagnoEntering.RaiseEvent();
@@ -161,7 +161,7 @@ namespace Managers
                         SpawnStagno(area3POISpawnPoint);
                         return;
                     }
-                    else if (playerManager.isAreaStagnoEntered && playerManager.IsStagnoVisited())
+                    else if (playerManager.isAreaStagnoEntered && !playerManager.isAreaTombaEntered && playerManager.IsStagnoVisited())
                     {
                         RemoveWall(currentPlatform, boxTag);
                         onAreaTombaEntering.RaiseEvent();
@@ -180,7 +180,7 @@ namespace Managers
                 {
                     // Reaching area 4 from area 3 opens the Tomba area after the Stagno is
                     // visited.
-                    if (playerManager.isAreaStagnoEntered && playerManager.IsStagnoVisited())
+                    if (playerManager.isAreaStagnoEntered && !playerManager.isAreaTombaEntered && playerManager.IsStagnoVisited())
                     {
                         RemoveWall(currentPlatform, boxTag);
                         onAreaTombaEntering.RaiseEvent();
@@ -196,7 +196,7 @@ namespace Managers
                 
                 // Area 5 opens only when all four earlier points are visited. It returns early so
                 // that the CreateWall below does not run.
-                if (nextPlatformSpawnPoint.tag.Equals(GameConstants.AREA5) && playerManager.IsAll4AreaVisited())
+                if (nextPlatformSpawnPoint.tag.Equals(GameConstants.AREA5) && !playerManager.isAreaBaitaaEntered && playerManager.IsAll4AreaVisited())
                 {
                     RemoveWall(currentPlatform, boxTag);
                     onAreaBaitaEntering.RaiseEvent();

@@ -39,9 +39,8 @@ namespace Managers
                 _gridArray[rowIndex] = rows[rowIndex].GetComponentsInChildren<Transform>().Skip(1).ToArray();
             }
 
-            // Walks all 30 slots, so every slot must have been filled by a tagged row or the inner
-            // Length read fails on null.
-            for (int rowIndex = 0; rowIndex < _gridArray.Length; rowIndex++)
+            // Walks only the slots filled by a tagged row; the rest stay null.
+            for (int rowIndex = 0; rowIndex < rows.Length; rowIndex++)
             {
                 for (int colIndex = 0; colIndex < _gridArray[rowIndex].Length; colIndex++)
                 {
@@ -215,7 +214,9 @@ namespace Managers
 
         private bool IsLastRight(Platform currentPlatform)
         {
-            return currentPlatform.Coordinates.x == _gridArray.Length - 1;
+            // With fewer than 30 rows, the slot after the last row is null.
+            return currentPlatform.Coordinates.x == _gridArray.Length - 1 ||
+                   _gridArray[currentPlatform.Coordinates.x + 1] == null;
         }
 
         private bool IsLastLeft(Platform currentPlatform)

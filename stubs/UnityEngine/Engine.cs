@@ -11,7 +11,7 @@ namespace UnityEngine
         public const float FrameTime = 0.02f;
         internal static readonly List<GameObject> objects = new();
         private static readonly Dictionary<int, Action> Scenes = new();
-        private static readonly List<Stack<IEnumerator>> Routines = new();
+        private static readonly List<(MonoBehaviour owner, Stack<IEnumerator> stack)> Routines = new();
         private static HashSet<(Rigidbody, Collider)> _inside = new();
 
         public static void Register(int buildIndex, Action build) => Scenes[buildIndex] = build;
@@ -53,7 +53,7 @@ namespace UnityEngine
                         behaviour.Send(message);
                 Triggers();
                 foreach (var routine in Routines.ToList())
-                    if (!Resume(routine)) Routines.Remove(routine);
+                    if (Routines.Contains(routine) && !Resume(routine.stack)) Routines.Remove(routine);
                 foreach (var source in All<AudioSource>()) source.Advance(FrameTime);
                 Input.mouseScrollDelta = default;
             }
@@ -77,12 +77,14 @@ namespace UnityEngine
             _inside = now;
         }
 
-        internal static void StartCoroutine(IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             var stack = new Stack<IEnumerator>();
             stack.Push(routine);
-            if (Resume(stack)) Routines.Add(stack);
+            if (Resume(stack)) Routines.Add((owner, stack));
         }
+
+        internal static void StopCoroutines(MonoBehaviour owner) => Routines.RemoveAll(routine => routine.owner == owner);
 
         /// <summary>Runs to the next yield (a yielded IEnumerator runs first, to its end); false once finished.</summary>
         private static bool Resume(Stack<IEnumerator> stack)

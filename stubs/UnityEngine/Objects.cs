@@ -159,7 +159,9 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> Messages = new();
         internal bool started;
 
-        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(routine);
+        public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         /// <summary>Calls a message method (Awake, Start, Update, ...) if the script has one; an exception is logged, as Unity does.</summary>
         internal void Send(string message, params object[] args)
