@@ -26,7 +26,7 @@ public class AudioTests
     }
 
     [Fact]
-    public void TheCeppoAreaPlaysItsClipAndTheStagnoAreaItsIntroThenItsLoop()
+    public void TheCeppoAreaPlaysItsClipAndEachLaterAreaItsIntroThenItsOwnLoop()
     {
         Play.StartGame();
         Play.Visit<Pozzo>();
@@ -40,20 +40,14 @@ public class AudioTests
         Assert.DoesNotContain("stagnoLoopClip", Play.Speaker.ToString());
         Commands.Run("wait 0.2");
         Assert.EndsWith("[speaker] Music: stagnoLoopClip", Play.Speaker.ToString().TrimEnd());
-    }
 
-    [Fact]
-    public void EnteringTheTombaAreaDuringTheStagnoIntroPlaysTheTombaLoopAfterItsIntro()
-    {
-        Play.StartGame();
-        Play.Visit<Pozzo>();
-        Play.Cross(14, 2, new Vector3(1, 0, 0));
-        Play.Visit<CeppoDiLegno>();
-        Play.Cross(20, 3, new Vector3(0, 0, 1));
+        // Entering the Baita area during the Tomba intro: the Tomba's coroutine must not start its loop.
         Play.Visit<Stagno>();
         Play.Cross(15, 5, new Vector3(-1, 0, 0));
+        Play.Visit<Tomba>();
+        Play.Cross(10, 7, new Vector3(0, 0, 1));
         Commands.Run("wait 2.1");
-        Assert.EndsWith("[speaker] Music: tombaLoopClip", Play.Speaker.ToString().TrimEnd());
-        Assert.DoesNotContain("stagnoLoopClip", Play.Speaker.ToString());
+        Assert.EndsWith("[speaker] Music: baitaLoopClip", Play.Speaker.ToString().TrimEnd());
+        Assert.DoesNotContain("tombaLoopClip", Play.Speaker.ToString());
     }
 }

@@ -53,7 +53,7 @@ namespace UnityEngine
                         behaviour.Send(message);
                 Triggers();
                 foreach (var routine in Routines.ToList())
-                    if (Routines.Contains(routine) && !Resume(routine.stack)) Routines.Remove(routine);
+                    if (!Resume(routine.stack)) Routines.Remove(routine);
                 foreach (var source in All<AudioSource>()) source.Advance(FrameTime);
                 Input.mouseScrollDelta = default;
             }
