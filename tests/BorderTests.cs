@@ -36,7 +36,7 @@ public class BorderTests
         Play.Cross(15, 6, Left);
         Assert.True(Play.Wall(15, 6, "Left").enabled);
         Play.Visit<Tomba>();
-        Opens<Baita>(10, 7, Up, "Up", () => players.isAreaBaitaaEntered, 10, 9);
+        Opens<Baita>(10, 7, Up, "Up", () => players.isAreaBaitaEntered, 10, 9);
         Play.Cross(11, 7, Up);
         Assert.True(Play.Wall(11, 7, "Up").enabled);
         Assert.Single(UnityEngine.Object.FindObjectsOfType<Baita>());

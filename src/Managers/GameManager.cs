@@ -196,11 +196,11 @@ namespace Managers
                 
                 // Area 5 opens only when all four earlier points are visited. It returns early so
                 // that the CreateWall below does not run.
-                if (nextPlatformSpawnPoint.tag.Equals(GameConstants.AREA5) && !playerManager.isAreaBaitaaEntered && playerManager.IsAll4AreaVisited())
+                if (nextPlatformSpawnPoint.tag.Equals(GameConstants.AREA5) && !playerManager.isAreaBaitaEntered && playerManager.IsAll4AreaVisited())
                 {
                     RemoveWall(currentPlatform, boxTag);
                     onAreaBaitaEntering.RaiseEvent();
-                    playerManager.isAreaBaitaaEntered = true;
+                    playerManager.isAreaBaitaEntered = true;
                     SpawnBaita(baitaSpawnPoint);
                     return;
                 }

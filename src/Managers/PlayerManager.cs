@@ -36,7 +36,7 @@ namespace Managers
         public bool isAreaCeppoEntered { get; set; } = false;
         public bool isAreaStagnoEntered { get; set; } = false;
         public bool isAreaTombaEntered { get; set; } = false;
-        public bool isAreaBaitaaEntered { get; set; } = false;
+        public bool isAreaBaitaEntered { get; set; } = false;
 
         public void Setup()
         {

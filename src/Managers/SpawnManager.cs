@@ -24,7 +24,7 @@ namespace Managers
         /// PlatformCoordinates.
         /// </summary>
         private readonly Transform[][] _gridArray = new Transform[30][];
-        private List<Platform> _platformsSpwaned = new List<Platform>();
+        private List<Platform> _platformsSpawned = new List<Platform>();
 
         private void Start()
         {
@@ -71,7 +71,7 @@ namespace Managers
             // Up and Down move along y, Right and Left along x.
             if (boxTag.Equals(GameConstants.UP) && !IsLastUp(currentPlatform))
             {
-                if (_platformsSpwaned.Exists(item =>
+                if (_platformsSpawned.Exists(item =>
                         item.Coordinates.x == currentPlatform.Coordinates.x &&
                         item.Coordinates.y == currentPlatform.Coordinates.y + 1))
                 {
@@ -84,7 +84,7 @@ namespace Managers
 
             if (boxTag.Equals(GameConstants.DOWN) && !IsLastDown(currentPlatform))
             {
-                if (_platformsSpwaned.Exists(item =>
+                if (_platformsSpawned.Exists(item =>
                         item.Coordinates.x == currentPlatform.Coordinates.x &&
                         item.Coordinates.y == currentPlatform.Coordinates.y - 1))
                 {
@@ -97,7 +97,7 @@ namespace Managers
 
             if (boxTag.Equals(GameConstants.RIGHT) && !IsLastRight(currentPlatform))
             {
-                if (_platformsSpwaned.Exists(item =>
+                if (_platformsSpawned.Exists(item =>
                         item.Coordinates.x == currentPlatform.Coordinates.x + 1 &&
                         item.Coordinates.y == currentPlatform.Coordinates.y))
                 {
@@ -110,7 +110,7 @@ namespace Managers
 
             if (boxTag.Equals(GameConstants.LEFT) && !IsLastLeft(currentPlatform))
             {
-                if (_platformsSpwaned.Exists(item =>
+                if (_platformsSpawned.Exists(item =>
                         item.Coordinates.x == currentPlatform.Coordinates.x - 1 &&
                         item.Coordinates.y == currentPlatform.Coordinates.y))
                 {
@@ -198,7 +198,7 @@ namespace Managers
                 Quaternion.identity, platformParent.transform);
 
             SetupNewPlatform(currentPlatform, platform, boxTag, newSpawnPoint);
-            _platformsSpwaned.Add(platform.GetComponent<Platform>());
+            _platformsSpawned.Add(platform.GetComponent<Platform>());
         }
 
         private bool IsLastUp(Platform currentPlatform)
