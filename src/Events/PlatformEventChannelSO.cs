@@ -12,9 +12,9 @@ namespace Events
     {
         public UnityAction<Platform,string> OnEventRaised;
 
-        public void RaiseEvent(Platform platform, string vector)
+        public void RaiseEvent(Platform platform, string boxTag)
         {
-            OnEventRaised?.Invoke(platform,vector);
+            OnEventRaised?.Invoke(platform,boxTag);
         }
     }
 }

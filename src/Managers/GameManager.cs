@@ -87,10 +87,10 @@ namespace Managers
 
         public void ChangingPlatform(Platform currentPlatform, string boxTag)
         { 
-            (Transform nextPlatformSpawnPoint, bool stairs) = spawnManager.GetNextPlatformSpawnPoint(currentPlatform, boxTag);
+            (Transform nextPlatformSpawnPoint, bool isPlatformCreated) = spawnManager.GetNextPlatformSpawnPoint(currentPlatform, boxTag);
 
-            // Stairs links always pass, so no wall is touched.
-            if (stairs)
+            // A tile already spawned beside this one is always passed, so no wall is touched.
+            if (isPlatformCreated)
             {
                 return;
             }
