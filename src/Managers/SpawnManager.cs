@@ -121,7 +121,7 @@ namespace Managers
                     isPlatformCreated);
             }
 
-            return new ValueTuple<Transform, bool>(null, false);
+            return (null, false);
         }
 
         public GameObject GetRandomPlatformPrefabs()
