@@ -9,8 +9,7 @@ public class GameTests
     [Fact]
     public void MenuStartLoadsTheGameSceneAndExitQuits()
     {
-        SceneManager.LoadScene(0, LoadSceneMode.Single);
-        Commands.Run("start");
+        Play.StartGame();
         Assert.Equal(30, GameObject.FindGameObjectsWithTag("Rows").Length);
         Assert.Empty(UnityEngine.Object.FindObjectsOfType<MenuManager>());
 
