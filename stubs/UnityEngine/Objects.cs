@@ -39,7 +39,7 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T[] FindObjectsOfType<T>() => Engine.Live().SelectMany(o => o.GetComponents<T>()).ToArray();
+        public static T[] FindObjectsOfType<T>() => Engine.All<T>().ToArray();
     }
 
     public class GameObject : Object
